@@ -39,9 +39,9 @@ namespace Missions
             get
             {
                 if (PlayerPreferences.currentLevel > 9999) return false;
-                // Applies the side mission's rolled flag only when a main mission is also
-                // selected. Otherwise it falls back to the stored preference.
-                if (PlayerPreferences.currentLevel > 999 && MissionMessageBus.selectedMission) return MissionMessageBus.selectedSideMission.nightMode;
+                // Applies the side mission's rolled flag when a side mission is selected.
+                // Otherwise it falls back to the stored preference.
+                if (PlayerPreferences.currentLevel > 999 && MissionMessageBus.selectedSideMission != null) return MissionMessageBus.selectedSideMission.nightMode;
                 
                 return PlayerPreferences.nightMode;
             }
@@ -60,9 +60,9 @@ namespace Missions
             get
             {
                 if (PlayerPreferences.currentLevel > 9999) return false;
-                // Same rule as night mode: the side mission's flag applies only when
-                // selectedMission is set.
-                if (PlayerPreferences.currentLevel > 999 && MissionMessageBus.selectedMission) return MissionMessageBus.selectedSideMission.eliteMode;
+                // Same rule as night mode: the side mission's flag applies when
+                // selectedSideMission is set.
+                if (PlayerPreferences.currentLevel > 999 && MissionMessageBus.selectedSideMission != null) return MissionMessageBus.selectedSideMission.eliteMode;
                 
                 return PlayerPreferences.eliteMode;
             }

@@ -105,6 +105,7 @@ namespace Missions
         /// The spawner configs are copied by reference, while the prefab lists are copied into new
         /// lists, so later edits to these lists do not change bossSetup.
         /// </summary>
+        [ContextMenu("Fetch Old Values")]
         private void FetchOldValues()
         {
             enemySetup.spawnerConfig = spawnerConfig;

@@ -127,8 +127,8 @@ namespace Missions.CriticalTasks
 
         private void ResetTask()
         {
-            // The ticker is reset but kept. Update still stops because currentTask becomes null.
-            taskTicker.Reset();
+            // The ticker is dropped, so no countdown runs until the next task's area exists.
+            taskTicker = null;
             // Destroying the area also removes anything spawned under it.
             Destroy(currentTaskAreaObject);
             

@@ -50,9 +50,9 @@ namespace Missions.CriticalTasks
 
         public int GetRandomCurrencyReward()
         {
-            // The int overload of Random.Range excludes the maximum, so the reward runs from min
-            // to max - 1.
-            return Random.Range(minCurrencyAmount, maxCurrencyAmount);
+            // The int overload of Random.Range excludes its maximum, so max + 1 pays from min to
+            // max inclusive.
+            return Random.Range(minCurrencyAmount, maxCurrencyAmount + 1);
         }
     }
 }

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+namespace Pawn.Effects.Abilities
+{
+    public class Ability : ScriptableObject
+    {
+    }
+}

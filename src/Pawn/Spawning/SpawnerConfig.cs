@@ -1,0 +1,8 @@
+using UnityEngine;
+
+namespace Pawn.Spawning
+{
+    public class SpawnerConfig : ScriptableObject
+    {
+    }
+}

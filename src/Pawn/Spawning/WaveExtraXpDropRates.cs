@@ -1,0 +1,7 @@
+namespace Pawn.Spawning
+{
+    [System.Serializable]
+    public class WaveExtraXpDropRates
+    {
+    }
+}
