@@ -85,6 +85,7 @@ level.SetActive(true);
 EngineLoop.Step(0.1f);
 Console.WriteLine($"Win time {timeController.gameTime}; next wave every {timeController.nextWaveInterval}s, boss every {timeController.timeBetweenBossSpawns}s");
 Console.WriteLine($"Enemy spawner: {enemySpawner.subWaveStartAmount} + {enemySpawner.subWaveIncreaseAmount} a sub-wave, spawn rate x{enemySpawner.spawnRateModifier}, night modifiers {enemySpawner.gamemodeModifiers.Count}, horde {enemySpawner.hordeMode}, elite {enemySpawner.eliteMode}");
+Console.WriteLine($"Boss spawner: side mission pools {bossSpawner.setup == sideMission.setup.bossSetup}, night modifiers {bossSpawner.gamemodeModifiers.Count}, horde {bossSpawner.hordeMode}, elite {bossSpawner.eliteMode}");
 Console.WriteLine("Lights on: " + string.Join(", ", lights.Where(x => x.Value.activeSelf).Select(x => x.Key)));
 Console.WriteLine($"Clear reward for {sideMission.setup.currencyReward}: {config.GetClearReward(sideMission.setup.currencyReward)}");
 

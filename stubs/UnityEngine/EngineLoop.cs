@@ -93,7 +93,7 @@ namespace UnityEngine
             {
                 foreach (FieldInfo field in type.GetFields(Declared))
                 {
-                    if ((field.IsPublic || field.IsDefined(typeof(SerializeField))) && (field.Attributes & FieldAttributes.NotSerialized) == 0 && !field.IsInitOnly) yield return field;
+                    if ((field.IsPublic || field.IsDefined(typeof(SerializeField))) && !field.IsDefined(typeof(NonSerializedAttribute)) && !field.IsInitOnly) yield return field;
                 }
             }
         }
