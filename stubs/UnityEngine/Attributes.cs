@@ -50,11 +50,8 @@ namespace UnityEngine
     [AttributeUsage(AttributeTargets.Method)]
     public class ContextMenuAttribute : Attribute
     {
-        public readonly string menuItem;
-
         public ContextMenuAttribute(string itemName)
         {
-            menuItem = itemName;
         }
     }
 }

@@ -68,13 +68,15 @@ namespace UnityEngine
             {
                 FieldInfo info = type.GetField(field, Declared);
                 if (info == null) continue;
-                info.SetValue(target, info.FieldType.IsPrimitive ? Convert.ChangeType(value, info.FieldType) : value);
+                info.SetValue(target, value);
                 return;
             }
             throw new MissingFieldException(target.GetType().Name, field);
         }
 
         private static bool IsRunning(Behaviour behaviour) => behaviour && behaviour.enabled && behaviour.gameObject.activeInHierarchy;
+
+        private static bool IsEnabled(Component component) => component is not Behaviour behaviour || behaviour.enabled;
 
         private static void Call(Component component, string method)
         {
@@ -124,7 +126,7 @@ namespace UnityEngine
                 component.awoken = true;
                 Call(component, "Awake");
             }
-            if (component is not Behaviour behaviour || behaviour.enabled) Call(component, "OnEnable");
+            if (IsEnabled(component)) Call(component, "OnEnable");
         }
 
         internal static void SetActiveInHierarchy(GameObject gameObject, bool active)
@@ -132,7 +134,7 @@ namespace UnityEngine
             foreach (Component component in gameObject.components.ToArray())
             {
                 if (active) Enable(component);
-                else if (component.awoken && (component is not Behaviour behaviour || behaviour.enabled)) Call(component, "OnDisable");
+                else if (component.awoken && IsEnabled(component)) Call(component, "OnDisable");
             }
             foreach (Transform child in gameObject.transform.children.ToArray())
             {

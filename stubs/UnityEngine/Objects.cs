@@ -21,17 +21,16 @@ namespace UnityEngine
         /// Copies the original's whole hierarchy with its components' serialized fields; references
         /// inside the copy point at the copies. The copy is placed under the parent and woken.
         /// </summary>
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object
+        public static GameObject Instantiate(GameObject original, Vector3 position, Quaternion rotation, Transform parent)
         {
-            GameObject source = original as GameObject ?? ((Component) (Object) original).gameObject;
             var copies = new Dictionary<Object, Object>();
-            GameObject copy = EngineLoop.CopyHierarchy(source, copies);
+            GameObject copy = EngineLoop.CopyHierarchy(original, copies);
             copy.transform.parent = parent;
             copy.transform.position = position;
             copy.transform.rotation = rotation;
             EngineLoop.CopyFields(copies);
             copy.SetActive(true);
-            return (T) copies[original];
+            return copy;
         }
 
         public static void Destroy(Object obj)
