@@ -1,9 +1,11 @@
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using Core.Messaging;
 using Missions.CriticalTasks;
 using Pawn.Effects.Abilities;
+using Pawn.Effects.TargetFinders;
 using Pawn.Enemies;
 using Pawn.Player;
 using Pawn.Spawning.Components;
@@ -109,6 +111,17 @@ namespace Missions.Tests
             Assert.Equal((14f, 140f), (player.StatContainer.GetStatValue(StatName.EverythingDamage), player.MaxHealth));
             Step(60);
             Assert.Equal((10f, 100f), (player.StatContainer.GetStatValue(StatName.EverythingDamage), player.MaxHealth));
+
+            // Validated in the editor with the finder unassigned, the field holds the engine's dead placeholder.
+            var placeholder = new GameObject().AddComponent<CircleAreaTargetFinder>();
+            Object.Destroy(placeholder);
+            var zoneObject = new GameObject("Validated zone");
+            zoneObject.SetActive(false);
+            var outline = new GameObject().AddComponent<SpriteRenderer>();
+            var validated = zoneObject.AddComponent<CriticalTaskZone>().With("targetFinder", placeholder).With("sprite", outline);
+            zoneObject.AddComponent<CircleAreaTargetFinder>().With("range", 10f);
+            typeof(CriticalTaskZone).GetMethod("OnValidate", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(validated, null);
+            Assert.Equal(8f, outline.transform.localScale.x);
         }
 
         [Fact]

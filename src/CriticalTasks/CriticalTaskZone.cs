@@ -29,7 +29,7 @@ namespace Missions.CriticalTasks
         /// </summary>
         private void OnValidate()
         {
-            if (targetFinder is null)
+            if (!targetFinder)
             {
                 targetFinder = GetComponent<CircleAreaTargetFinder>();
             }
