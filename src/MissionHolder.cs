@@ -16,8 +16,7 @@ namespace Missions
         {
             for (int i = 0; i < missions.Count; i++)
             {
-                bool unlockStatus = i <= PlayerPreferences.completedLevel;
-                missions[i].isUnlocked = unlockStatus;
+                missions[i].isUnlocked = i <= PlayerPreferences.completedLevel;
             }
         }
 

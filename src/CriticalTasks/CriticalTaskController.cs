@@ -111,7 +111,7 @@ namespace Missions.CriticalTasks
             Vector2 spawnPosition = Random.insideUnitCircle * spawnRadius;
             // The lootbox lands within 1 unit of the zone centre on the ground plane.
             GameplayMessageBus.InvokeSpawnCriticalTaskLootboxPickup(currentZone.position + new Vector3(spawnPosition.x, 0, spawnPosition.y));
-            ((Pawn.Pawn) Player.player).effectInvoker.AddEffect(currentTask.RewardBuff);
+            Player.player.effectInvoker.AddEffect(currentTask.RewardBuff);
             
             // Extraction tasks also play the currency and XP boost effect at the player.
             if(currentTask.Type == CriticalTaskType.Extraction) VfxMessageBus.InvokeSpawnCurrencyXpBoost(Player.playerTransform.position, Player.playerTransform.rotation);
