@@ -34,8 +34,8 @@ namespace Missions
             // Only the first completedLevel + 1 containers can be drawn, capped at the list size.
             // Random.Range with ints excludes the maximum, so completedLevel 0 always picks
             // container 0.
-            int indexMin = Mathf.Min(sideMissionSetups.Count, PlayerPreferences.completedLevel + 1);
-            int containerIndex = Random.Range(0, indexMin);
+            int unlockedContainerCount = Mathf.Min(sideMissionSetups.Count, PlayerPreferences.completedLevel + 1);
+            int containerIndex = Random.Range(0, unlockedContainerCount);
 
             List<SideMissionSetup> containerSetups = sideMissionSetups[containerIndex].sideMissionSetups;
 

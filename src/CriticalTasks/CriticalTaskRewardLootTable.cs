@@ -35,12 +35,12 @@ namespace Missions.CriticalTasks
             probabilityTable.AddRange(Enumerable.Repeat(4, probability_4));
             probabilityTable.AddRange(Enumerable.Repeat(5, probability_5));
             // Throws when every weight is zero, because the list is empty.
-            var probability = probabilityTable[Random.Range(0, probabilityTable.Count)];
+            var rolledAmount = probabilityTable[Random.Range(0, probabilityTable.Count)];
             // Luck is compared against a uniform 0..1 roll, so a luck of 1 or more always adds one
             // extra reward.
-            var luckTable = Player.player.StatContainer.GetStatValue(StatName.PlayerLuck) >= Random.value ? 1 : 0;
+            var luckBonus = Player.player.StatContainer.GetStatValue(StatName.PlayerLuck) >= Random.value ? 1 : 0;
             // Keeps the result between 1 and 5, so a luck bonus on a roll of 5 changes nothing.
-            return Mathf.Clamp(probability + luckTable, 1, 5);
+            return Mathf.Clamp(rolledAmount + luckBonus, 1, 5);
         }
 
         public List<Ability> GetRandomAbilityRewards()
