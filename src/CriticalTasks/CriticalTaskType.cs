@@ -1,7 +1,7 @@
 namespace Missions.CriticalTasks
 {
     /// <summary>
-    /// The kinds of critical task. Salvage and Raid each have their own task asset class.
+    /// The kinds of critical task. Each has its own task asset class.
     /// </summary>
     public enum CriticalTaskType
     {
